@@ -24,7 +24,7 @@ namespace DaldaDor
 
     
       
-        string linkUrl = "https://links.example/main/links.txt";
+        string linkUrl = Environment.GetEnvironmentVariable("DALDADOR_LINK_URL") ?? "https://links.example/main/links.txt";
         static readonly AssetReplaceInfo[] ReplaceList =
 {
     new AssetReplaceInfo {AssetName = "LanguageSource", ResourcesFile = "resources.assets", RawDatFile = "LanguageSource-resources.assets-75662.dat", isReqPathID = true},
