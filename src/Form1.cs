@@ -40,6 +40,7 @@ namespace DaldaDor
         {
             Form2 form2 = new Form2();
             form2.Show();
+            Application.DoEvents();
             System.Threading.Thread.Sleep(2000);
             form2.Hide();
             this.MouseMove += new MouseEventHandler(Form1_MouseMove);
