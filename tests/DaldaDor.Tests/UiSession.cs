@@ -10,7 +10,6 @@ using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using DaldaDor;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,7 +17,7 @@ using Xunit;
 namespace DaldaDor.Tests
 {
     /// <summary>
-    /// Runs a test on a UI thread of its own with Form1 as the program creates it. A WinForms
+    /// Runs a test on the UI thread with Form1 as the program creates it. A WinForms
     /// Timer answers the modal windows that the program opens (message boxes and the folder
     /// picker) by pressing their OK button, and records what they said.
     /// </summary>
@@ -109,11 +108,7 @@ namespace DaldaDor.Tests
                     continue;
                 var text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                 Messages.Add(text != null ? (string)text.GetValue(f) : f.Text);
-                var ok = Descendants(f).OfType<Button>().FirstOrDefault(b => b.Text == "OK");
-                if (ok != null)
-                    ok.PerformClick();
-                else
-                    f.Close();
+                Descendants(f).OfType<Button>().First(b => b.Text == "OK").PerformClick();
             }
         }
 
