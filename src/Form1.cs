@@ -179,20 +179,38 @@ namespace DaldaDor
             }
         }
 
-        private void steamButton_Click(object sender, EventArgs e)
+        private async void steamButton_Click(object sender, EventArgs e)
         {
             string EName = "PCBS2.exe";
             // Minimum accepted size of the executable in bytes. A smaller file fails the game
             // check.
             int EBoyut = 583680;
-            Downloader(dosyakonumu.Text, "PCBS2_Data", EName, EBoyut, ReplaceList);
+            try
+            {
+                await Downloader(dosyakonumu.Text, "PCBS2_Data", EName, EBoyut, ReplaceList);
+            }
+            catch (Exception ex)
+            {
+                // What fails outside Downloader's per-file try, such as a missing game folder,
+                // is reported here.
+                MessageBox.Show("Hata: " + ex.Message, "Solmevo Çeviri");
+                progressBar1.Visible = false;
+            }
         }
 
-        private void epicButton_Click(object sender, EventArgs e)
+        private async void epicButton_Click(object sender, EventArgs e)
         {
             string EName = "PCBS2.exe";
             int EBoyut = 583680;
-            Downloader(dosyakonumu.Text, "PCBS2_Data", EName, EBoyut, ReplaceList);
+            try
+            {
+                await Downloader(dosyakonumu.Text, "PCBS2_Data", EName, EBoyut, ReplaceList);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Hata: " + ex.Message, "Solmevo Çeviri");
+                progressBar1.Visible = false;
+            }
         }
 
         private void gamepassButton_Click(object sender, EventArgs e)

@@ -77,6 +77,20 @@ namespace DaldaDor.Tests
             Assert.Equal(before, File.ReadAllBytes(assets));
         }
 
+        [Fact]
+        public void InstallFromAMissingFolderSaysSoAndHidesTheBar()
+        {
+            UiSession.Run(LinkHost.Unreachable, ui =>
+            {
+                ui.Get<TextBox>("dosyakonumu").Text = Path.Combine(game, "missing");
+                ui.Messages.Clear();
+                ui.Get<Button>("steamButton").PerformClick();
+                ui.PumpUntil(() => ui.Messages.Count == 1);
+                Assert.StartsWith("Hata: ", ui.Messages[0]);
+                Assert.False(ui.Get<ProgressBar>("progressBar1").Visible);
+            });
+        }
+
         /// <summary>
         /// Each object's bytes by path ID, read from a serialized file of format 22 without type
         /// trees as the stand-in game has it.
