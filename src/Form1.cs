@@ -265,6 +265,9 @@ namespace DaldaDor
         /// </summary>
         private async Task Downloader(string gameRootDir, string dataDirName, string exeIsmi, int exeBoyut, AssetReplaceInfo[] list, bool hasCatalog = false, bool isBase64Encoded = false)
         {
+            // The bar shows for as long as an install runs, and u() pumps messages, so a click
+            // meanwhile is ignored instead of starting a second install inside the first.
+            if (progressBar1.Visible) return;
             progressBar1.Visible = true;
             progressBar1.Minimum = 0;
             progressBar1.Maximum = 100;
