@@ -105,7 +105,9 @@ namespace DaldaDor
                 try
                 {
                     using var stream = await _httpClient.GetStreamAsync(link1);
-                    sponsorPictureBox.Image = Image.FromStream(stream);
+                    // A copy, as an image from a stream needs that stream open as long as it lives.
+                    using var image = Image.FromStream(stream);
+                    sponsorPictureBox.Image = new Bitmap(image);
                     this.Size = new Size(1340, 625);
                 }
                 catch (Exception ex)
