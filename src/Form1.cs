@@ -267,14 +267,14 @@ namespace DaldaDor
         /// </summary>
         private async Task Downloader(string gameRootDir, string dataDirName, string exeIsmi, int exeBoyut, AssetReplaceInfo[] list, bool hasCatalog = false, bool isBase64Encoded = false)
         {
-            // The bar shows for as long as an install runs, and u() pumps messages, so a click
-            // meanwhile is ignored instead of starting a second install inside the first.
+            // The bar shows for as long as an install runs, and AdvanceProgress pumps messages, so a
+            // click meanwhile is ignored instead of starting a second install inside the first.
             if (progressBar1.Visible) return;
             progressBar1.Visible = true;
             progressBar1.Minimum = 0;
             progressBar1.Maximum = 100;
 
-            u(0);
+            AdvanceProgress(0);
 
             if (!oyunKontrol(dosyakonumu.Text, exeIsmi, exeBoyut))
             {
@@ -296,7 +296,7 @@ namespace DaldaDor
             }
 
             var am = new AssetsManager();
-            u(20);
+            AdvanceProgress(20);
 
             // The class package is embedded in this assembly, and without it no asset can be
             // parsed.
@@ -308,7 +308,7 @@ namespace DaldaDor
                 return;
             }
             am.LoadClassPackage(classStream);
-            u(40);
+            AdvanceProgress(40);
 
             // Entries that share a resources file and bundle are patched in a single load and
             // write of that file.
@@ -330,7 +330,7 @@ namespace DaldaDor
                     try
                     {
                         int baseProgress = 40 + (int)Math.Round((double)doneItems / totalItems * 60);
-                        u(Math.Min(baseProgress, 60));
+                        AdvanceProgress(Math.Min(baseProgress, 60));
 
                         if (!string.IsNullOrEmpty(group.Key.Unity3DBundle))
                         {
@@ -369,7 +369,7 @@ namespace DaldaDor
                                 loadedUnity.Add(uVer);
                             }
 
-                            u(Math.Min(baseProgress + 10, 85));
+                            AdvanceProgress(Math.Min(baseProgress + 10, 85));
 
                             foreach (var rep in group)
                             {
@@ -431,7 +431,7 @@ namespace DaldaDor
                                 info.Replacer = new ContentReplacerFromBuffer(data);
                             }
 
-                            u(Math.Min(baseProgress + 20, 90));
+                            AdvanceProgress(Math.Min(baseProgress + 20, 90));
                             // The modified assets file has to be attached to its bundle directory
                             // entry before the bundle is written, or the bundle keeps the old
                             // data.
@@ -449,7 +449,7 @@ namespace DaldaDor
                             afInst.file.Close();
                             uInst.file.Close();
 
-                            u(Math.Min(baseProgress + 25, 95));
+                            AdvanceProgress(Math.Min(baseProgress + 25, 95));
                             File.Copy(tmpPath, uPath, true);
                             File.Delete(tmpPath);
                         }
@@ -472,7 +472,7 @@ namespace DaldaDor
                                 loadedUnity.Add(rVer);
                             }
 
-                            u(Math.Min(baseProgress + 10, 85));
+                            AdvanceProgress(Math.Min(baseProgress + 10, 85));
 
                             foreach (var rep in group)
                             {
@@ -529,7 +529,7 @@ namespace DaldaDor
 
                             }
 
-                            u(Math.Min(baseProgress + 20, 90));
+                            AdvanceProgress(Math.Min(baseProgress + 20, 90));
                             // Same order as the bundle case: write beside the original, close,
                             // overwrite, then delete the temporary file.
                             string tmpPath = rPath + ".Solmevo";
@@ -540,14 +540,14 @@ namespace DaldaDor
 
                             afInst.file.Close();
 
-                            u(Math.Min(baseProgress + 25, 95));
+                            AdvanceProgress(Math.Min(baseProgress + 25, 95));
                             File.Copy(tmpPath, rPath, true);
                             File.Delete(tmpPath);
                         }
 
                         doneItems++;
                         int afterItem = 20 + (int)Math.Round((double)doneItems / totalItems * 60);
-                        u(Math.Min(afterItem, 95));
+                        AdvanceProgress(Math.Min(afterItem, 95));
                     }
                     catch (Exception ex)
                     {
@@ -565,7 +565,7 @@ namespace DaldaDor
 
             }
 
-            u(100);
+            AdvanceProgress(100);
             MessageBox.Show("Türkçe yama kuruldu!", "Solmevo Çeviri");
             System.Threading.Thread.Sleep(750);
 
@@ -617,7 +617,7 @@ namespace DaldaDor
         /// Moves the progress bar forward only. The value is clamped to Minimum..Maximum and never
         /// drops below the current value, so a smaller stage number leaves the bar where it is.
         /// </summary>
-        private void u(int v)
+        private void AdvanceProgress(int v)
         {
             v = Math.Max(progressBar1.Minimum, Math.Min(v, progressBar1.Maximum));
             if (v < progressBar1.Value) v = progressBar1.Value;
