@@ -96,9 +96,7 @@ namespace DaldaDor
             this.Size = new Size(1070, 625);
             this.Text = $"PC Building Simulator 2 Türkçe Yama V3";
 
-            string link1;
-            string? linkk = await GetLinks(linkUrl, 3);
-            link1 = linkk;
+            string? link1 = await GetLinks(linkUrl, 3);
 
             if (!string.IsNullOrWhiteSpace(link1))
             {
@@ -569,9 +567,7 @@ namespace DaldaDor
             MessageBox.Show("Türkçe yama kuruldu!", "Solmevo Çeviri");
             System.Threading.Thread.Sleep(750);
 
-            string link1;
-            string? link = await GetLinks(linkUrl, 5);
-            link1 = link;
+            string? link1 = await GetLinks(linkUrl, 5);
             if (!string.IsNullOrEmpty(link1) && IsWebLink(link1))
             {
                 System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo
@@ -582,9 +578,7 @@ namespace DaldaDor
 
             }
 
-            string link2;
-            string? linkx = await GetLinks(linkUrl, 6);
-            link2 = linkx;
+            string? link2 = await GetLinks(linkUrl, 6);
             if (!string.IsNullOrEmpty(link2) && IsWebLink(link2))
             {
                 System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo
@@ -595,9 +589,7 @@ namespace DaldaDor
 
             }
 
-            string link3;
-            string? linkz = await GetLinks(linkUrl, 7);
-            link3 = linkz;
+            string? link3 = await GetLinks(linkUrl, 7);
             if (!string.IsNullOrEmpty(link3) && IsWebLink(link3))
             {
                 System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo
@@ -857,9 +849,7 @@ namespace DaldaDor
         
         private async void discordlogo_Click(object sender, EventArgs e)
         {
-            string link;
-            string? linkk = await GetLinks(linkUrl, 0);
-            link = linkk;
+            string? link = await GetLinks(linkUrl, 0);
 
             if (!string.IsNullOrEmpty(link) && IsWebLink(link))
             {
@@ -873,9 +863,7 @@ namespace DaldaDor
 
         private async void youtubelogo_Click(object sender, EventArgs e)
         {
-            string link;
-                string? linkk = await GetLinks(linkUrl, 1);
-            link = linkk;
+            string? link = await GetLinks(linkUrl, 1);
 
             if (!string.IsNullOrEmpty(link) && IsWebLink(link))
             {
@@ -890,9 +878,7 @@ namespace DaldaDor
         private async void sitelogo_Click(object sender, EventArgs e)
         {
 
-            string link;
-                string? linkk = await GetLinks(linkUrl, 2);
-            link = linkk;
+            string? link = await GetLinks(linkUrl, 2);
 
             if (!string.IsNullOrEmpty(link) && IsWebLink(link))
             {
@@ -907,9 +893,7 @@ namespace DaldaDor
         private async void sponsorPictureBox_Click(object sender, EventArgs e)
         {
 
-            string link;
-                string? linkk = await GetLinks(linkUrl, 4);
-            link = linkk;
+            string? link = await GetLinks(linkUrl, 4);
 
             if (!string.IsNullOrEmpty(link) && IsWebLink(link))
             {
