@@ -181,17 +181,17 @@ namespace DaldaDor
 
         private async void steamButton_Click(object sender, EventArgs e)
         {
-            string EName = "PCBS2.exe";
+            string exeIsmi = "PCBS2.exe";
             // Minimum accepted size of the executable in bytes. A smaller file fails the game
             // check.
-            int EBoyut = 583680;
+            int exeBoyut = 583680;
             try
             {
-                await Downloader(dosyakonumu.Text, "PCBS2_Data", EName, EBoyut, ReplaceList);
+                await InstallPatch(dosyakonumu.Text, "PCBS2_Data", exeIsmi, exeBoyut, ReplaceList);
             }
             catch (Exception ex)
             {
-                // What fails outside Downloader's per-file try, such as a missing game folder,
+                // What fails outside InstallPatch's per-file try, such as a missing game folder,
                 // is reported here.
                 MessageBox.Show("Hata: " + ex.Message, "Solmevo Çeviri");
                 progressBar1.Visible = false;
@@ -200,11 +200,11 @@ namespace DaldaDor
 
         private async void epicButton_Click(object sender, EventArgs e)
         {
-            string EName = "PCBS2.exe";
-            int EBoyut = 583680;
+            string exeIsmi = "PCBS2.exe";
+            int exeBoyut = 583680;
             try
             {
-                await Downloader(dosyakonumu.Text, "PCBS2_Data", EName, EBoyut, ReplaceList);
+                await InstallPatch(dosyakonumu.Text, "PCBS2_Data", exeIsmi, exeBoyut, ReplaceList);
             }
             catch (Exception ex)
             {
@@ -263,7 +263,7 @@ namespace DaldaDor
         /// grouped by the file that holds it. Every file is written to a temporary path first and
         /// then copied over the original.
         /// </summary>
-        private async Task Downloader(string gameRootDir, string dataDirName, string exeIsmi, int exeBoyut, AssetReplaceInfo[] list, bool hasCatalog = false, bool isBase64Encoded = false)
+        private async Task InstallPatch(string gameRootDir, string dataDirName, string exeIsmi, int exeBoyut, AssetReplaceInfo[] list, bool hasCatalog = false, bool isBase64Encoded = false)
         {
             // The bar shows for as long as an install runs, and AdvanceProgress pumps messages, so a
             // click meanwhile is ignored instead of starting a second install inside the first.
