@@ -371,13 +371,13 @@ namespace DaldaDor
 
                             foreach (var rep in group)
                             {
-                                string eComp = "";
+                                string pathIdText = "";
                                 if (rep.isReqPathID)
                                 {
                                     // This path ID equals the numeric suffix of the entry's
                                     // RawDatFile name. It is passed as text and parsed inside
                                     // FindByNameScan.
-                                    eComp = "75662";
+                                    pathIdText = "75662";
                                 }
 
                                 if (!rawCache.TryGetValue(rep.RawDatFile, out var data))
@@ -409,7 +409,7 @@ namespace DaldaDor
                                 AssetFileInfo? info = null;
                                 if (rep.isReqPathID)
                                 {
-                                    info = FindByNameScan(am, afInst, new[] { rep.AssetName }, eComp, rep.AssetName);
+                                    info = FindByNameScan(am, afInst, new[] { rep.AssetName }, pathIdText, rep.AssetName);
                                 }
                                 else
                                 {
@@ -474,10 +474,10 @@ namespace DaldaDor
 
                             foreach (var rep in group)
                             {
-                                string eComp = "";
+                                string pathIdText = "";
                                 if (rep.isReqPathID)
                                 {
-                                    eComp = "75662";
+                                    pathIdText = "75662";
                                 }
 
                                 if (!rawCache.TryGetValue(rep.RawDatFile, out var data))
@@ -509,7 +509,7 @@ namespace DaldaDor
                                 AssetFileInfo? info = null;
                                 if (rep.isReqPathID)
                                 {
-                                    info = FindByNameScan(am, afInst, new[] { rep.AssetName }, eComp, rep.AssetName);
+                                    info = FindByNameScan(am, afInst, new[] { rep.AssetName }, pathIdText, rep.AssetName);
                                 }
                                 else
                                 {
@@ -621,12 +621,12 @@ namespace DaldaDor
         }
 
         /// <summary>
-        /// When pathIdGet parses as a number, the asset is looked up directly by that path ID.
+        /// When pathIdText parses as a number, the asset is looked up directly by that path ID.
         /// Otherwise it is found by m_Name in a per-file name map.
         /// </summary>
-        private static AssetFileInfo? FindByNameScan(AssetsManager am, AssetsFileInstance inst, IEnumerable<string> names, string pathIdGet, string pathIdText)
+        private static AssetFileInfo? FindByNameScan(AssetsManager am, AssetsFileInstance inst, IEnumerable<string> names, string pathIdText, string expectedName)
         {
-            if (!string.IsNullOrEmpty(pathIdGet) && long.TryParse(pathIdGet, out long pathId))
+            if (!string.IsNullOrEmpty(pathIdText) && long.TryParse(pathIdText, out long pathId))
             {
                 var infoId = inst.file.GetAssetInfo(pathId);
                 if (infoId == null)
@@ -638,10 +638,10 @@ namespace DaldaDor
                     var baseId = am.GetBaseField(inst, infoId);
                     if (HasField(baseId, "m_Name"))
                     {
-                        string nId = Normalize(baseId["m_Name"].AsString);
-                        string tId = Normalize(pathIdText);
-                        if (string.Equals(nId, tId, StringComparison.OrdinalIgnoreCase) ||
-                            string.Equals(nId + ".asset", tId, StringComparison.OrdinalIgnoreCase))
+                        string assetName = Normalize(baseId["m_Name"].AsString);
+                        string expected = Normalize(expectedName);
+                        if (string.Equals(assetName, expected, StringComparison.OrdinalIgnoreCase) ||
+                            string.Equals(assetName + ".asset", expected, StringComparison.OrdinalIgnoreCase))
                         {
                             return infoId;
                         }
